@@ -1,0 +1,12 @@
+using PELDEBEX.ServerCluster.Common;
+using PELDEBEX.ServerCluster.EntityObject;
+
+namespace PELDEBEX.ServerCluster.AudioVisual
+{
+    /// <summary>
+    /// All data access comes from EntityObjectDao; this only binds it to IBinaryFileDao.
+    /// </summary>
+    public class BinaryFileDao : EntityObjectDao<BinaryFile>, IBinaryFileDao
+    {
+    }
+}

@@ -6,7 +6,7 @@ namespace PELDEBEX.ServerCluster.AudioVisual
     /// <summary>
     /// All data access comes from EntityObjectDao; this only binds it to IBinaryFileDao.
     /// </summary>
-    public class BinaryFileDao : EntityObjectDao<BinaryFile>, IBinaryFileDao
+    public class BinaryFileDao : EntityObjectDao<Common.BinaryFile>, IBinaryFileDao
     {
     }
 }

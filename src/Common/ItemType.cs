@@ -1,0 +1,10 @@
+namespace PELDEBEX.ServerCluster.Common
+{
+    /// <summary>
+    /// The kinds of item.
+    /// </summary>
+    public enum ItemType
+    {
+        Phone
+    }
+}

@@ -1,0 +1,11 @@
+using PELDEBEX.ServerCluster.Common;
+
+namespace PELDEBEX.ServerCluster.Entity
+{
+    /// <summary>
+    /// A contact card.
+    /// </summary>
+    public class Contact : EntityBase
+    {
+    }
+}

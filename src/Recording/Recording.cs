@@ -1,0 +1,9 @@
+namespace PELDEBEX.ServerCluster.Recording
+{
+    /// <summary>
+    /// A recording.
+    /// </summary>
+    public class Recording
+    {
+    }
+}

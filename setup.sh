@@ -19,4 +19,4 @@ as_postgres() { su postgres -c "psql -v ON_ERROR_STOP=1 -tAc \"$1\""; }
 [ "$(as_postgres "SELECT 1 FROM pg_database WHERE datname = 'servercluster'")" = 1 ] ||
     as_postgres "CREATE DATABASE servercluster OWNER servercluster"
 
-PGPASSWORD=servercluster psql -q -v ON_ERROR_STOP=1 -h 127.0.0.1 -U servercluster -d servercluster -f src/schema.sql
+PGPASSWORD=servercluster PGOPTIONS='--client-min-messages=warning' psql -q -v ON_ERROR_STOP=1 -h 127.0.0.1 -U servercluster -d servercluster -f src/schema.sql

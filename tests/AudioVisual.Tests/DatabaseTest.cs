@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using NHibernate.Context;
+using PELDEBEX.ServerCluster.EntityObject;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace AudioVisual.Tests
+{
+    /// <summary>
+    /// Starts each test on empty tables (schema.sql applied again), a fresh session, and no
+    /// header, depot or queue folders under the current directory.
+    /// </summary>
+    public abstract class DatabaseTest : IDisposable
+    {
+        protected DatabaseTest()
+        {
+            CloseSession();
+            using (var command = SessionFactoryProvider.CurrentSession.Connection.CreateCommand())
+            {
+                command.CommandText = "TRUNCATE BinaryFile, ItemNew, ItemRelation, PropertyRelation, EntityRelation, Contact, Company, " +
+                                      "SharedEntity, PhoneNumber, UserExtension, PhoneCapture, PhoneRecordingCapture, " +
+                                      "PhoneVoicemailCapture, PhoneCaptureConfiguration, Phone;\n" +
+                                      File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schema.sql"));
+                command.ExecuteNonQuery();
+            }
+            foreach (var folder in new[] { "AudioVisual", "Depot", "ServerCluster.AudioVisual" })
+                if (Directory.Exists(folder)) Directory.Delete(folder, true);
+        }
+
+        /// <summary>
+        /// Drops the thread's session, so what follows reads the database and not its cache.
+        /// </summary>
+        protected static void CloseSession()
+        {
+            CurrentSessionContext.Unbind(SessionFactoryProvider.SessionFactory)?.Dispose();
+        }
+
+        public void Dispose()
+        {
+            CloseSession();
+        }
+    }
+}

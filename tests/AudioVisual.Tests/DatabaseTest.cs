@@ -37,7 +37,7 @@ namespace AudioVisual.Tests
             CurrentSessionContext.Unbind(SessionFactoryProvider.SessionFactory)?.Dispose();
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             CloseSession();
         }

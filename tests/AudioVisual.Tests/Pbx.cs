@@ -22,6 +22,24 @@ namespace AudioVisual.Tests
 
         public string Folder { get; private set; }
 
+        /// <summary>
+        /// The sample of stubs/pbx, found above the test's folder.
+        /// </summary>
+        public static string SampleFolder
+        {
+            get
+            {
+                var folder = AppDomain.CurrentDomain.BaseDirectory;
+                while (!Directory.Exists(Path.Combine(folder, "stubs", "pbx"))) folder = Path.GetDirectoryName(folder.TrimEnd('/'));
+                return Path.Combine(folder, "stubs", "pbx");
+            }
+        }
+
+        public void CopySample()
+        {
+            foreach (var file in Directory.GetFiles(SampleFolder)) File.Copy(file, Path.Combine(Folder, Path.GetFileName(file)), true);
+        }
+
         public void Write(string fileName, object rows)
         {
             File.WriteAllText(Path.Combine(Folder, fileName), JsonConvert.SerializeObject(rows));

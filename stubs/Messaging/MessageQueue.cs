@@ -10,13 +10,13 @@ namespace System.Messaging
     /// </summary>
     public class MessageQueue
     {
+        private readonly string path;
+
         public MessageQueue(string path)
         {
-            Path = path;
+            this.path = path;
             DefaultPropertiesToSend = new DefaultPropertiesToSend();
         }
-
-        public string Path { get; private set; }
 
         public IMessageFormatter Formatter { get; set; }
 
@@ -25,15 +25,15 @@ namespace System.Messaging
         /// <summary>
         /// The folder of a path such as ".\private$\Name" is "Name".
         /// </summary>
-        public string Folder
+        private string Folder
         {
-            get { return System.IO.Path.Combine(Environment.CurrentDirectory, Path.Substring(Path.LastIndexOf('\\') + 1)); }
+            get { return Path.Combine(Environment.CurrentDirectory, path.Substring(path.LastIndexOf('\\') + 1)); }
         }
 
         public void Send(object body, string label)
         {
             Directory.CreateDirectory(Folder);
-            var file = System.IO.Path.Combine(Folder, string.Format("{0:D19}-{1}.xml", DateTime.UtcNow.Ticks, Guid.NewGuid()));
+            var file = Path.Combine(Folder, string.Format("{0:D19}-{1}.xml", DateTime.UtcNow.Ticks, Guid.NewGuid()));
             using (var stream = new FileStream(file, FileMode.CreateNew))
             {
                 var labelLine = Encoding.UTF8.GetBytes(label + Environment.NewLine);

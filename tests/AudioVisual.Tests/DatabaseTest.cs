@@ -10,11 +10,16 @@ namespace AudioVisual.Tests
 {
     /// <summary>
     /// Starts each test on empty tables (schema.sql applied again), a fresh session, and no
-    /// header, depot or queue folders under the current directory.
+    /// header, depot or queue folders under the current directory; leaves the tables empty too.
     /// </summary>
     public abstract class DatabaseTest : IDisposable
     {
         protected DatabaseTest()
+        {
+            Reset();
+        }
+
+        private static void Reset()
         {
             CloseSession();
             using (var command = SessionFactoryProvider.CurrentSession.Connection.CreateCommand())
@@ -39,6 +44,7 @@ namespace AudioVisual.Tests
 
         public virtual void Dispose()
         {
+            Reset();
             CloseSession();
         }
     }

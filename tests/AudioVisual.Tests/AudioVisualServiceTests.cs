@@ -8,7 +8,6 @@ using PELDEBEX.ServerCluster.AudioVisual;
 using PELDEBEX.ServerCluster.AudioVisual.Impl;
 using PELDEBEX.ServerCluster.AudioVisual.Item;
 using PELDEBEX.ServerCluster.Common;
-using PELDEBEX.ServerCluster.EntityObject;
 using Xunit;
 
 namespace AudioVisual.Tests
@@ -27,11 +26,7 @@ namespace AudioVisual.Tests
         public AudioVisualServiceTests()
         {
             pbx.CopySample();
-            using (var command = SessionFactoryProvider.CurrentSession.Connection.CreateCommand())
-            {
-                command.CommandText = File.ReadAllText(Path.Combine(Pbx.SampleFolder, "cluster.sql"));
-                command.ExecuteNonQuery();
-            }
+            Execute(File.ReadAllText(Path.Combine(Pbx.SampleFolder, "cluster.sql")));
             service = Program.CreateAudioVisualService();
         }
 

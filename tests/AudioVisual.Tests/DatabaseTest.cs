@@ -22,16 +22,24 @@ namespace AudioVisual.Tests
         private static void Reset()
         {
             CloseSession();
-            using (var command = SessionFactoryProvider.CurrentSession.Connection.CreateCommand())
-            {
-                command.CommandText = "TRUNCATE BinaryFile, ItemNew, ItemRelation, PropertyRelation, EntityRelation, Contact, Company, " +
-                                      "SharedEntity, PhoneNumber, UserExtension, PhoneCapture, PhoneRecordingCapture, " +
-                                      "PhoneVoicemailCapture, PhoneCaptureConfiguration, Phone;\n" +
-                                      File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schema.sql"));
-                command.ExecuteNonQuery();
-            }
+            Execute("TRUNCATE BinaryFile, ItemNew, ItemRelation, PropertyRelation, EntityRelation, Contact, Company, " +
+                    "SharedEntity, PhoneNumber, UserExtension, PhoneCapture, PhoneRecordingCapture, " +
+                    "PhoneVoicemailCapture, PhoneCaptureConfiguration, Phone;\n" +
+                    File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schema.sql")));
             foreach (var folder in new[] { "AudioVisual", "Depot", "ServerCluster.AudioVisual" })
                 if (Directory.Exists(folder)) Directory.Delete(folder, true);
+        }
+
+        /// <summary>
+        /// Runs SQL text, such as a file of statements, on the thread's session.
+        /// </summary>
+        protected static void Execute(string sql)
+        {
+            using (var command = SessionFactoryProvider.CurrentSession.Connection.CreateCommand())
+            {
+                command.CommandText = sql;
+                command.ExecuteNonQuery();
+            }
         }
 
         /// <summary>

@@ -98,12 +98,13 @@ namespace PELDEBEX.ServerCluster.AudioVisual
 
                 // Strips a wrapped form such as "*96712345#" down to "2345": Substring(5) drops
                 // the four-character code plus one more character, and Length - 6 also drops the
-                // trailing "#". A destination that is exactly "*967#" would throw here.
+                // trailing "#". A destination that is exactly "*967#" or "*561#" becomes empty and
+                // is skipped below.
                 if (phoneHeader.Destination.StartsWith("*967") && phoneHeader.Destination.EndsWith("#"))
-                    phoneHeader.Destination = phoneHeader.Destination.Substring(5, phoneHeader.Destination.Length - 6);
+                    phoneHeader.Destination = phoneHeader.Destination.Substring(5, Math.Max(0, phoneHeader.Destination.Length - 6));
 
                 if (phoneHeader.Destination.StartsWith("*561") && phoneHeader.Destination.EndsWith("#"))
-                    phoneHeader.Destination = phoneHeader.Destination.Substring(5, phoneHeader.Destination.Length - 6);
+                    phoneHeader.Destination = phoneHeader.Destination.Substring(5, Math.Max(0, phoneHeader.Destination.Length - 6));
 
                 // Runs after the unwrapping above, so a number left after unwrapping can lose a
                 // further configured prefix.
@@ -166,10 +167,10 @@ namespace PELDEBEX.ServerCluster.AudioVisual
                 // Recordings have two more wrapped forms than calls, "**9...#" and "*99...#",
                 // which lose three leading characters and the "#".
                 if (recordingHeader.Recordee.StartsWith("*967") && recordingHeader.Recordee.EndsWith("#"))
-                    recordingHeader.Recordee = recordingHeader.Recordee.Substring(5, recordingHeader.Recordee.Length - 6);
+                    recordingHeader.Recordee = recordingHeader.Recordee.Substring(5, Math.Max(0, recordingHeader.Recordee.Length - 6));
 
                 if (recordingHeader.Recordee.StartsWith("*561") && recordingHeader.Recordee.EndsWith("#"))
-                    recordingHeader.Recordee = recordingHeader.Recordee.Substring(5, recordingHeader.Recordee.Length - 6);
+                    recordingHeader.Recordee = recordingHeader.Recordee.Substring(5, Math.Max(0, recordingHeader.Recordee.Length - 6));
 
                 // Runs after the "*967" and "*561" checks, so a value already unwrapped can be
                 // unwrapped again if it still matches.

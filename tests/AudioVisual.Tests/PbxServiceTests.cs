@@ -39,14 +39,14 @@ namespace AudioVisual.Tests
         public void LoadAllPhoneHeaders_FiltersByEndTime_AndTidiesEachHeader()
         {
             pbx.Write("dd.json", new[] { Call("old", "102", 1), Call("skip", "s", 2), Call("out", "94155551234", 3),
-                                         Call("wrapped", "*967*102#", 4), Call("cleaned", "9", 5) });
+                                         Call("wrapped", "*967*102#", 4), Call("cleaned", "9", 5), Call("bare", "*967#", 6) });
 
             var response = pbxService.LoadAllPhoneHeaders(new DateTime(2024, 3, 5, 9, 2, 0), 1);
 
-            Assert.Equal(4, response.Total);
-            Assert.Equal(new[] { "skip", "out", "wrapped", "cleaned" }, response.Data.Select(h => h.UniqueId));
-            Assert.Equal(new[] { true, false, false, true }, response.Data.Select(h => h.IsSkipped));
-            Assert.Equal(new[] { "s", "4155551234", "102", "" }, response.Data.Select(h => h.Destination));
+            Assert.Equal(5, response.Total);
+            Assert.Equal(new[] { "skip", "out", "wrapped", "cleaned", "bare" }, response.Data.Select(h => h.UniqueId));
+            Assert.Equal(new[] { true, false, false, true, true }, response.Data.Select(h => h.IsSkipped));
+            Assert.Equal(new[] { "s", "4155551234", "102", "", "" }, response.Data.Select(h => h.Destination));
             Assert.Null(response.Data[0].Caller);
             Assert.Equal("101", response.Data[1].Caller.Number);
             Assert.Equal(PhoneStatus.Busy, response.Data[1].Status);
@@ -63,10 +63,11 @@ namespace AudioVisual.Tests
         public void LoadAllRecordingAndVoicemailHeaders_UnwrapTheRecordeeAndParseTheCaller()
         {
             var time = new DateTime(2024, 3, 5, 9, 0, 0);
-            pbx.Write("rd.json", new[] { new { Id = "r1", Recorder = "101", Recordee = "**94155551234#", EndTime = time } });
+            pbx.Write("rd.json", new[] { new { Id = "r1", Recorder = "101", Recordee = "**94155551234#", EndTime = time },
+                                         new { Id = "r2", Recorder = "101", Recordee = "*561#", EndTime = time } });
             pbx.Write("vmd.json", new[] { new { Id = "v1", CallerId = "Dana <4155551234>", Mailbox = "102", EndTime = time } });
 
-            Assert.Equal("4155551234", pbxService.LoadAllRecordingHeaders(DateTime.MinValue, 1).Data.Single().Recordee);
+            Assert.Equal(new[] { "4155551234", "" }, pbxService.LoadAllRecordingHeaders(DateTime.MinValue, 1).Data.Select(h => h.Recordee));
             var caller = pbxService.LoadAllVoicemailHeaders(DateTime.MinValue, 1).Data.Single().Caller;
             Assert.Equal(new[] { "Dana ", "4155551234" }, new[] { caller.Name, caller.Number });
         }

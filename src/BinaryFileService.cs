@@ -37,6 +37,9 @@ namespace PELDEBEX.ServerCluster.AudioVisual
             var fileInfo = new FileInfo(path); 
             var fileSize = fileInfo.Length;
             var depotPath = _binaryDepotService.GetDepotPath();
+            // The active depot id is read together with the depot path, so the record names the
+            // depot that the file is moved into.
+            var depotId = _binaryDepotService.GetActiveDepotId();
             var now = _dateTime.UtcNow;
             var extension = System.IO.Path.GetExtension(path);
 
@@ -53,9 +56,6 @@ namespace PELDEBEX.ServerCluster.AudioVisual
 
             // The source file is moved, not copied, so it is gone from path once this returns.
             File.Move(path, fullPath);
-            
-            // The active depot id is read after the move, not together with the depot path above.
-            var depotId = _binaryDepotService.GetActiveDepotId();
 
             var binaryFile = new Common.BinaryFile
             {

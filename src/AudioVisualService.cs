@@ -399,7 +399,7 @@ namespace PELDEBEX.ServerCluster.AudioVisual
                 {
                     // Already captured, so it is dropped from the stored unprocessed headers in
                     // case it was retried from there.
-                    headerDao.RemoveUnUnprocessedRecordingHeader(recordingHeader);
+                    headerDao.RemoveUnprocessedRecordingHeader(recordingHeader);
                     continue;
                 }
                 else 
@@ -420,7 +420,7 @@ namespace PELDEBEX.ServerCluster.AudioVisual
                                 phoneRecordingCaptureDao.Save(captureRecord);
                                 
                                 //Remove from unprocessed list
-                                headerDao.RemoveUnUnprocessedRecordingHeader(recordingHeader);
+                                headerDao.RemoveUnprocessedRecordingHeader(recordingHeader);
                             }
                             else                            
                                 unprocessedList.Add(recordingHeader);                            
@@ -540,7 +540,7 @@ namespace PELDEBEX.ServerCluster.AudioVisual
                 {
                     // Already captured, so it is dropped from the stored unprocessed headers in
                     // case it was retried from there.
-                    headerDao.RemoveUnUnprocessedVoicemailHeader(voicemailHeader);
+                    headerDao.RemoveUnprocessedVoicemailHeader(voicemailHeader);
                     continue;
                 }
                 else 
@@ -561,7 +561,7 @@ namespace PELDEBEX.ServerCluster.AudioVisual
                                 phoneVoicemailCaptureDao.Save(captureRecord);
 
                                 //Remove from unprocessed list
-                                headerDao.RemoveUnUnprocessedVoicemailHeader(voicemailHeader);
+                                headerDao.RemoveUnprocessedVoicemailHeader(voicemailHeader);
                             }
                             else                            
                                 unprocessedList.Add(voicemailHeader);                            

@@ -50,7 +50,7 @@ namespace PELDEBEX.ServerCluster.AudioVisual
         /// <summary>
         /// A null header returns without touching the file.
         /// </summary>
-        public void RemoveUnUnprocessedPhoneHeader(PhoneHeader phoneHeader)
+        public void RemoveUnprocessedPhoneHeader(PhoneHeader phoneHeader)
         {
             if (phoneHeader == null)return;
 
@@ -95,7 +95,7 @@ namespace PELDEBEX.ServerCluster.AudioVisual
             JsonUtils.ToJsonFile(items, filePath);
         }
 
-        public void RemoveUnUnprocessedRecordingHeader(RecordingHeader recordingHeader)
+        public void RemoveUnprocessedRecordingHeader(RecordingHeader recordingHeader)
         {
             if (recordingHeader == null) return;
 
@@ -136,7 +136,7 @@ namespace PELDEBEX.ServerCluster.AudioVisual
             JsonUtils.ToJsonFile(items, filePath);
         }
 
-        public void RemoveUnUnprocessedVoicemailHeader(VoicemailHeader voicemailHeader)
+        public void RemoveUnprocessedVoicemailHeader(VoicemailHeader voicemailHeader)
         {
             if (voicemailHeader == null) return;
 

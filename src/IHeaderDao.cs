@@ -9,19 +9,19 @@ namespace PELDEBEX.ServerCluster.AudioVisual
     {
         void AddUnprocessedList(IList<PhoneHeader> phoneHeaders);
 
-        void RemoveUnUnprocessedPhoneHeader(PhoneHeader phoneHeader);
+        void RemoveUnprocessedPhoneHeader(PhoneHeader phoneHeader);
 
         void AddFailedList(IList<PhoneHeader> phoneHeaders);
 
         void AddUnprocessedList(IList<RecordingHeader> recordingHeaders);
 
-        void RemoveUnUnprocessedRecordingHeader(RecordingHeader recordingHeader);
+        void RemoveUnprocessedRecordingHeader(RecordingHeader recordingHeader);
 
         void AddFailedList(IList<RecordingHeader> recordingHeaders);
 
         void AddUnprocessedList(IList<VoicemailHeader> voicemailHeaders);
 
-        void RemoveUnUnprocessedVoicemailHeader(VoicemailHeader voicemailHeader);
+        void RemoveUnprocessedVoicemailHeader(VoicemailHeader voicemailHeader);
 
         void AddFailedList(IList<VoicemailHeader> voicemailHeaders);
 

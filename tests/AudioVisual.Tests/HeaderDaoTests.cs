@@ -38,7 +38,7 @@ namespace AudioVisual.Tests
 
             headerDao.AddUnprocessedList(new List<PhoneHeader> { new PhoneHeader { UniqueId = "1", Source = "101" }, new PhoneHeader { UniqueId = "2" } });
             headerDao.AddUnprocessedList(new List<PhoneHeader> { new PhoneHeader { UniqueId = "1", Source = "102" } });
-            headerDao.RemoveUnUnprocessedPhoneHeader(new PhoneHeader { UniqueId = "2" });
+            headerDao.RemoveUnprocessedPhoneHeader(new PhoneHeader { UniqueId = "2" });
             headerDao.AddFailedList(new List<PhoneHeader> { new PhoneHeader { UniqueId = "3" } });
 
             Assert.Equal("102", headerDao.LoadAllUnprocessedPhoneHeaders().Single().Value.Source);
@@ -51,11 +51,11 @@ namespace AudioVisual.Tests
             var headerDao = new HeaderDao(new PhoneFolder(root));
 
             headerDao.AddUnprocessedList(new List<RecordingHeader> { new RecordingHeader { Id = "r1" }, new RecordingHeader { Id = "r2" } });
-            headerDao.RemoveUnUnprocessedRecordingHeader(new RecordingHeader { Id = "r1" });
+            headerDao.RemoveUnprocessedRecordingHeader(new RecordingHeader { Id = "r1" });
             headerDao.AddFailedList(new List<RecordingHeader> { new RecordingHeader { Id = "r3" } });
             headerDao.AddUnprocessedList(new List<VoicemailHeader> { new VoicemailHeader { Id = "v1" } });
             headerDao.AddFailedList(new List<VoicemailHeader> { new VoicemailHeader { Id = "v2" } });
-            headerDao.RemoveUnUnprocessedVoicemailHeader(new VoicemailHeader { Id = "v2" });
+            headerDao.RemoveUnprocessedVoicemailHeader(new VoicemailHeader { Id = "v2" });
 
             Assert.Equal(new[] { "r2" }, headerDao.LoadAllUnprocessedRecordingHeaders().Keys);
             Assert.Equal(new[] { "r3" }, headerDao.LoadAllFailedRecordingHeaders().Keys);

@@ -271,7 +271,7 @@ namespace PELDEBEX.ServerCluster.AudioVisual
             };
 
             //loop every srcUserIds
-            int encryptNumber = 0;
+            int userCount = 0;
             foreach (Guid srcUserId in srcUserIds)
             {
                 PhoneNumber destNumber = new PhoneNumber(destCountryCode, destAreaCode, destLocalNumber, destExtension);
@@ -303,8 +303,8 @@ namespace PELDEBEX.ServerCluster.AudioVisual
                 bool hasRelations = entities.Count > 0;
                 ItemNew itemNew = new ItemNew(srcUserId, ItemType.Phone, phone.Id, ItemDirection.Out, hasRelations, true);
                 itemNewDao.Save(itemNew);
-                // This counts the users given an item for this call; line 308 uses it.
-                encryptNumber++;
+                // This counts the users given an item for this call; the check after the loops uses it.
+                userCount++;
                 messageService.SendMessage(itemNew, phone);
             }
 
@@ -334,12 +334,12 @@ namespace PELDEBEX.ServerCluster.AudioVisual
                 bool hasRelations = entities.Count > 0;
                 ItemNew itemNew = new ItemNew(destUserId, ItemType.Phone, phone.Id, ItemDirection.In, hasRelations, false);
                 itemNewDao.Save(itemNew);
-                encryptNumber++;
+                userCount++;
                 messageService.SendMessage(itemNew, phone);
             }
             // More than one linked user means the call is shared, so the owner is cleared to
             // Guid.Empty after every user has their item.
-            if (encryptNumber > 1)
+            if (userCount > 1)
             {
                 phone.OwnerId = Guid.Empty;
                 phoneDao.Update(phone);

@@ -41,10 +41,10 @@ namespace PELDEBEX.ServerCluster.AudioVisual
             // the queue service.
             messageQueue.DefaultPropertiesToSend.Recoverable = true;
 
-            var messageRecipient = new PhoneClientRecord { ItemNew = itemNew, Phone = phone };
+            var phoneClientRecord = new PhoneClientRecord { ItemNew = itemNew, Phone = phone };
 
             // Only the user named by itemNew.UserId is addressed.
-            var messageEventArgs = new MessageEventArgs(MessageType.PhoneAdd, messageRecipient) { ToUserIds = new[] { itemNew.UserId } };
+            var messageEventArgs = new MessageEventArgs(MessageType.PhoneAdd, phoneClientRecord) { ToUserIds = new[] { itemNew.UserId } };
 
             messageQueue.Send(messageEventArgs, "PhoneAdded");
         }

@@ -229,7 +229,7 @@ namespace PELDEBEX.ServerCluster.AudioVisual
                 // the rows on the pages before the one just read. For example, with Total 120:
                 // page 2 gives 50 + 50 = 100, so it continues; page 3 holds 20, giving 100 + 20 =
                 // 120, so it stops. An empty page with Total 0 stops at once.
-                if ((pg - 2) * 50 + listResponse.Data.Count >= listResponse.Total)
+                if ((pg - 2) * Constants.PhoneHeaderPageSize + listResponse.Data.Count >= listResponse.Total)
                 {
                     break;
                 }
@@ -371,7 +371,7 @@ namespace PELDEBEX.ServerCluster.AudioVisual
                     pg++;
                 }                
 
-                if ((pg - 2) * 50 + listResponse.Data.Count >= listResponse.Total)
+                if ((pg - 2) * Constants.RecordingHeaderPageSize + listResponse.Data.Count >= listResponse.Total)
                 {
                     break;
                 }
@@ -512,7 +512,7 @@ namespace PELDEBEX.ServerCluster.AudioVisual
                     pg++;
                 }
 
-                if ((pg - 2) * 50 + listResponse.Data.Count >= listResponse.Total)
+                if ((pg - 2) * Constants.VoicemailHeaderPageSize + listResponse.Data.Count >= listResponse.Total)
                 {
                     break;
                 }

@@ -72,7 +72,7 @@ namespace PELDEBEX.ServerCluster.AudioVisual
         public ListResponse<PhoneHeader> LoadAllPhoneHeaders(DateTime startTime, int pageNumber)
         {
             // Scheduled callers always get pages of 50 and no end cap.
-            return LoadAllPhoneHeaders(startTime, DateTime.MaxValue, 50, pageNumber);
+            return LoadAllPhoneHeaders(startTime, DateTime.MaxValue, Constants.PhoneHeaderPageSize, pageNumber);
         }
 
         /// <summary>
@@ -134,7 +134,7 @@ namespace PELDEBEX.ServerCluster.AudioVisual
         /// </summary>
         public ListResponse<RecordingHeader> LoadAllRecordingHeaders(DateTime startTime, int pageNumber)
         {
-            return LoadAllRecordingHeaders(startTime, DateTime.MaxValue, 50, pageNumber);
+            return LoadAllRecordingHeaders(startTime, DateTime.MaxValue, Constants.RecordingHeaderPageSize, pageNumber);
         }
 
 
@@ -208,7 +208,7 @@ namespace PELDEBEX.ServerCluster.AudioVisual
         /// </summary>
         public ListResponse<VoicemailHeader> LoadAllVoicemailHeaders(DateTime startTime, int pageNumber)
         {
-            return LoadAllVoicemailHeaders(startTime, DateTime.MaxValue, 50, pageNumber);
+            return LoadAllVoicemailHeaders(startTime, DateTime.MaxValue, Constants.VoicemailHeaderPageSize, pageNumber);
         }
 
         /// <summary>

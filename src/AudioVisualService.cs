@@ -78,8 +78,7 @@ namespace PELDEBEX.ServerCluster.AudioVisual
             PhoneCaptureConfiguration captureConfiguration = phoneCaptureConfigurationDao.Load();
 
             //--- Process PhoneHeaders ---
-            DateTime nextPhoneStartTime = captureConfiguration.PhoneLastSyncTime;
-            ProcessPhoneHeaders(nextPhoneStartTime);
+            ProcessPhoneHeaders(captureConfiguration.PhoneLastSyncTime);
             
             // Recordings are handled only with a full Recording licence. Headers kept as
             // unprocessed are retried first, then new ones since the last recording sync.
@@ -90,8 +89,7 @@ namespace PELDEBEX.ServerCluster.AudioVisual
                 ProcessRecordingHeaders(unprocessedRecordingHeaders.Values);
                 
                 //--- Process RecordingHeaders ---
-                nextPhoneStartTime = captureConfiguration.RecordingLastSynctTime;
-                ProcessRecordingHeaders(nextPhoneStartTime);                
+                ProcessRecordingHeaders(captureConfiguration.RecordingLastSynctTime);                
             }
                                     
             //--- Process UnprocessedVoicemailHeaders ---
@@ -99,8 +97,7 @@ namespace PELDEBEX.ServerCluster.AudioVisual
             ProcessVoicemailHeaders(unprocessedVoicemailHeaders.Values);
 
             //--- Process VoicemailHeaders ---
-            nextPhoneStartTime = captureConfiguration.VoicemailLastSyncTime;
-            ProcessVoicemailHeaders(nextPhoneStartTime);
+            ProcessVoicemailHeaders(captureConfiguration.VoicemailLastSyncTime);
         }
 
         /// <summary>
@@ -171,8 +168,7 @@ namespace PELDEBEX.ServerCluster.AudioVisual
                             // A matching call (same start, duration and both numbers) already
                             // exists. No PhoneCapture is saved here, so this check runs again for
                             // the header on later passes.
-                            bool exists = phoneDao.Exists(phoneHeader.StartTime, phoneHeader.Duration, phoneHeader.Source, phoneHeader.Destination);
-                            if (exists)
+                            if (phoneDao.Exists(phoneHeader.StartTime, phoneHeader.Duration, phoneHeader.Source, phoneHeader.Destination))
                             {
                                 continue;
                             }

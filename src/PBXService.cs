@@ -41,8 +41,7 @@ namespace PELDEBEX.ServerCluster.AudioVisual
             // begin parameter, so the PBX uses an open range on that side.
             var isoEnd = end != DateTime.MaxValue ? string.Format("&end={0}", PBXUtils.ToISOTimeString(end)) : "";
             var isoStart = start != DateTime.MinValue ? string.Format("&begin={0}", PBXUtils.ToISOTimeString(start)) : "";
-            var url = string.Format("{0}/cdr/?c={1}{2}{3}&size={4}&page={5}", ApiPrefixUrl, c, isoStart, isoEnd, pageSize, pageNumber);
-            return url;
+            return string.Format("{0}/cdr/?c={1}{2}{3}&size={4}&page={5}", ApiPrefixUrl, c, isoStart, isoEnd, pageSize, pageNumber);
         }
 
 

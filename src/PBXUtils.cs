@@ -27,8 +27,7 @@ namespace PELDEBEX.ServerCluster.AudioVisual
             {
                 Log.InfoFormat("Calling url : {0}", url);
                 var responseData = client.DownloadData(url);
-                var response = Encoding.UTF8.GetString(responseData);
-                return response;
+                return Encoding.UTF8.GetString(responseData);
             }
         }
 

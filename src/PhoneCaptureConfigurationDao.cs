@@ -25,9 +25,7 @@ namespace PELDEBEX.ServerCluster.AudioVisual
 
         public PhoneCaptureConfiguration Load()
         {
-            var configuration = Get(_guid.GetGuid(1));
-
-            return configuration;
+            return Get(_guid.GetGuid(1));
         }
 
         /// <summary>
